@@ -1,0 +1,10 @@
+using UnityEngine;
+using Zenject;
+
+/// <summary>
+/// Adds no behaviour of its own, so the base PutOn and TakeOff apply.
+/// </summary>
+public class CatRifleInjector : RifleInjector
+{
+
+}

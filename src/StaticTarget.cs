@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Target relying entirely on base behaviour: reset to stored position, always hittable.
+/// </summary>
+public class StaticTarget : TargetBehaviour {
+}

@@ -1,0 +1,12 @@
+using System;
+using UnityEngine.Events;
+
+namespace Tan
+{
+    /// <summary>
+    /// Serializable subclass, so an event with a bool argument can be shown and wired in the
+    /// Inspector.
+    /// </summary>
+    [Serializable]
+    public class BoolEvent : UnityEvent<bool> { }
+}
