@@ -1,7 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using UniRx;
-using UniRx.Triggers;
 using Zenject;
 using Tan;
 using Tan.Util;

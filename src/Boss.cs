@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using UniRx;
-using UniRx.Triggers;
 using Tan.Util;
 using Tan.Coroutine;
 

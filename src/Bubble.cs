@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using UniRx;
-using UniRx.Triggers;
 using Tan.Util;
 
 /// <summary>

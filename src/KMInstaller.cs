@@ -50,17 +50,17 @@ public class KMInstaller : MonoInstaller
     private void BindSkinLogics()
     {
         DefaultRifleInjector defaultRifleInjector = new DefaultRifleInjector();
-        // Twelve slots all share one DefaultRifleInjector instance, so the loop below initializes
-        // that object twelve times.
+        // Slot = rifle id - 1: cat, vintage1 and vintage2 have their own injectors, the other nine
+        // slots share one DefaultRifleInjector instance, which the loop below initializes nine times.
         RifleInjector[] injectors = new RifleInjector[]
         {
-            defaultRifleInjector, defaultRifleInjector, defaultRifleInjector, defaultRifleInjector,
+            defaultRifleInjector, new CatRifleInjector(), new VintageIRifleInjector(), new VintageIIRifleInjector(),
             defaultRifleInjector, defaultRifleInjector, defaultRifleInjector, defaultRifleInjector,
             defaultRifleInjector, defaultRifleInjector, defaultRifleInjector, defaultRifleInjector
         };
         for(int i = 0; i < injectors.Length; i++)
         {
-            injectors[i].Initialize();
+            ((IInitializable)injectors[i]).Initialize();
         }
 
 		// Bound as the array type, so consumers inject RifleInjector[] and index it themselves.
