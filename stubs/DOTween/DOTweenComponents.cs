@@ -5,25 +5,19 @@ using UnityEngine;
 namespace DG.Tweening
 {
     /// <summary>
-    /// Tween set up from public fields. The tween is built paused on first access to <see cref="tween"/>
-    /// (again after a kill), played in Awake when autoPlay, and never auto-killed.
+    /// Base of the tween components: the tween is built paused on first access to <see cref="tween"/> (again after a
+    /// kill), played in Awake when autoPlay, and never auto-killed.
     /// </summary>
-    public class DOTweenAnimation : MonoBehaviour
+    public abstract class ABSAnimationComponent : MonoBehaviour
     {
-        public enum AnimationType { Move, LocalMove, Rotate, LocalRotate, Scale, Fade }
-
-        public AnimationType animationType;
-        public Vector3 endValueV3;
-        public float endValueFloat;
         public float duration = 1;
-        public float delay;
-        public Ease easeType = Ease.OutQuad;
         public int loops = 1;
         public LoopType loopType;
-        public bool isRelative;
         public bool autoPlay = true;
 
         Tween built;
+
+        protected abstract Tween Build();
 
         public Tween tween
         {
@@ -31,20 +25,10 @@ namespace DG.Tweening
             {
                 if (built == null || !built.active)
                 {
-                    var tr = transform;
-                    Tweener t;
-                    switch (animationType)
-                    {
-                        case AnimationType.Move: t = tr.DOMove(endValueV3, duration); break;
-                        case AnimationType.LocalMove: t = ShortcutExtensions.VectorTo(tr, duration, () => tr.localPosition, v => tr.localPosition = v, endValueV3); break;
-                        case AnimationType.Rotate: t = tr.DORotate(endValueV3, duration); break;
-                        case AnimationType.LocalRotate: t = tr.DOLocalRotate(endValueV3, duration); break;
-                        case AnimationType.Scale: t = tr.DOScale(endValueV3, duration); break;
-                        default: t = GetComponent<SpriteRenderer>().DOFade(endValueFloat, duration); break;
-                    }
-                    t.Pause();
-                    t.autoKill = false;
-                    built = t.SetEase(easeType).SetLoops(loops, loopType).SetDelay(delay).SetRelative(isRelative);
+                    built = Build();
+                    built.Pause();
+                    built.autoKill = false;
+                    built.SetLoops(loops, loopType);
                 }
                 return built;
             }
@@ -59,58 +43,67 @@ namespace DG.Tweening
     }
 
     /// <summary>
-    /// Moves the transform in straight lines, at constant speed, from where it is when the tween is
-    /// built through the waypoints. Built, played and kept alive like <see cref="DOTweenAnimation"/>.
+    /// Tween set up from public fields.
     /// </summary>
-    public class DOTweenPath : MonoBehaviour
+    public class DOTweenAnimation : ABSAnimationComponent
+    {
+        public enum AnimationType { Move, LocalMove, Rotate, LocalRotate, Scale, Fade }
+
+        public AnimationType animationType;
+        public Vector3 endValueV3;
+        public float endValueFloat;
+        public float delay;
+        public Ease easeType = Ease.OutQuad;
+        public bool isRelative;
+
+        protected override Tween Build()
+        {
+            var tr = transform;
+            Tweener t;
+            switch (animationType)
+            {
+                case AnimationType.Move: t = tr.DOMove(endValueV3, duration); break;
+                case AnimationType.LocalMove: t = ShortcutExtensions.VectorTo(tr, duration, () => tr.localPosition, v => tr.localPosition = v, endValueV3); break;
+                case AnimationType.Rotate: t = tr.DORotate(endValueV3, duration); break;
+                case AnimationType.LocalRotate: t = tr.DOLocalRotate(endValueV3, duration); break;
+                case AnimationType.Scale: t = tr.DOScale(endValueV3, duration); break;
+                default: t = GetComponent<SpriteRenderer>().DOFade(endValueFloat, duration); break;
+            }
+            return t.SetEase(easeType).SetDelay(delay).SetRelative(isRelative);
+        }
+    }
+
+    /// <summary>
+    /// Moves the transform in straight lines, at constant speed, from where it is when the tween is
+    /// built through the waypoints.
+    /// </summary>
+    public class DOTweenPath : ABSAnimationComponent
     {
         public List<Vector3> wps = new List<Vector3>();
-        public float duration = 1;
         public Ease easeType = Ease.Linear;
-        public int loops = 1;
-        public LoopType loopType;
         public bool isLocal;
-        public bool autoPlay = true;
 
-        Tween built;
-
-        public Tween tween
+        protected override Tween Build()
         {
-            get
+            var tr = transform;
+            bool local = isLocal;
+            var points = new List<Vector3> { local ? tr.localPosition : tr.position };
+            if (wps != null) points.AddRange(wps);
+            var lengths = new float[points.Count];   // distance from the start to each point
+            for (int i = 1; i < points.Count; i++)
+                lengths[i] = lengths[i - 1] + Vector3.Distance(points[i - 1], points[i]);
+            float total = lengths[lengths.Length - 1];
+
+            var t = new Tweener(tr, duration, null, e =>
             {
-                if (built == null || !built.active)
-                {
-                    var tr = transform;
-                    bool local = isLocal;
-                    var points = new List<Vector3> { local ? tr.localPosition : tr.position };
-                    if (wps != null) points.AddRange(wps);
-                    var lengths = new float[points.Count];   // distance from the start to each point
-                    for (int i = 1; i < points.Count; i++)
-                        lengths[i] = lengths[i - 1] + Vector3.Distance(points[i - 1], points[i]);
-                    float total = lengths[lengths.Length - 1];
-
-                    var t = new Tweener(tr, duration, null, e =>
-                    {
-                        float d = Mathf.Clamp01(e) * total;
-                        int i = 1;
-                        while (i < points.Count - 1 && lengths[i] < d) i++;
-                        Vector3 p = points.Count == 1 ? points[0]
-                            : Vector3.LerpUnclamped(points[i - 1], points[i], lengths[i] > lengths[i - 1] ? (d - lengths[i - 1]) / (lengths[i] - lengths[i - 1]) : 1f);
-                        if (local) tr.localPosition = p; else tr.position = p;
-                    });
-                    t.Pause();
-                    t.autoKill = false;
-                    built = t.SetEase(easeType).SetLoops(loops, loopType);
-                }
-                return built;
-            }
+                float d = Mathf.Clamp01(e) * total;
+                int i = 1;
+                while (i < points.Count - 1 && lengths[i] < d) i++;
+                Vector3 p = points.Count == 1 ? points[0]
+                    : Vector3.LerpUnclamped(points[i - 1], points[i], lengths[i] > lengths[i - 1] ? (d - lengths[i - 1]) / (lengths[i] - lengths[i - 1]) : 1f);
+                if (local) tr.localPosition = p; else tr.position = p;
+            });
+            return t.SetEase(easeType);
         }
-
-        void Awake() { if (autoPlay) tween.Play(); }
-
-        public void DOPlay() { tween.Play(); }
-        public void DOPause() { tween.Pause(); }
-        public void DORestart() { tween.Restart(); }
-        public void DOKill() { built?.Kill(); built = null; }
     }
 }
