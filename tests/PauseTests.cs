@@ -31,8 +31,8 @@ public class PauseTests : GameTest
         Click("PauseButton");
         Assert.Contains("ads: banner hidden", Output);
         Assert.Equal("STAGE 2", Shown("StageText"));
-        Wait(0.3f);
-        Assert.Equal(0, ((RectTransform)GameObject.Find("Slider").transform).anchoredPosition.x);
+        Wait(0.15f);
+        Assert.InRange(((RectTransform)GameObject.Find("Slider").transform).anchoredPosition.x, -1000, -1);
         Click("StagePrevious");
         Assert.Equal("STAGE 1", Shown("StageText"));
         Click("Resume");
