@@ -1,15 +1,10 @@
 using System;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class AmmoTests : GameTest
 {
-    static string Shown(string name) => GameObject.Find(name).GetComponent<Text>().text;
-
-    static bool Active(string name) => GameObject.Find(name) != null;
-
     static void MissOnce()
     {
         Wait(1);
@@ -23,17 +18,17 @@ public class AmmoTests : GameTest
     public void EachShotTakesABulletAndTheCountIsKept()
     {
         Launch();
-        Assert.Equal("12", Shown("BulletText"));
-        Assert.Equal("2", Shown("ReloadMinute"));
+        Assert.Equal("12", TextOf("BulletText"));
+        Assert.Equal("2", TextOf("ReloadMinute"));
         Assert.False(Active("AdsReload"));
         Play();
         MissOnce();
-        Assert.Equal("11", Shown("BulletText"));
-        Assert.Equal("1", Shown("ReloadMinute"));
+        Assert.Equal("11", TextOf("BulletText"));
+        Assert.Equal("1", TextOf("ReloadMinute"));
         Assert.Empty(EngineHost.Errors);
         EngineHost.Reset();
         Launch();
-        Assert.Equal("11", Shown("BulletText"));
+        Assert.Equal("11", TextOf("BulletText"));
         Assert.Empty(EngineHost.Errors);
     }
 
@@ -46,7 +41,7 @@ public class AmmoTests : GameTest
         Launch();
         Play();
         MissOnce();
-        Assert.Equal("0", Shown("BulletText"));
+        Assert.Equal("0", TextOf("BulletText"));
         Assert.True(Active("AdsReload"));
         Wait(0.5f);
         EngineHost.Tap();
@@ -57,7 +52,7 @@ public class AmmoTests : GameTest
         Click("AdsReload");
         Assert.Contains("ads: rewarded video shown", Output);
         Wait(0.1f);
-        Assert.Equal("10", Shown("BulletText"));
+        Assert.Equal("10", TextOf("BulletText"));
         Assert.False(Active("AdsReload"));
         Assert.Contains("analytics: ads_reload 1", Output);
         EngineHost.Tap();
@@ -71,7 +66,7 @@ public class AmmoTests : GameTest
         ObscuredPrefs.SetBool("didInit", true);
         ObscuredPrefs.SetInt("currentRifle", (int)RifleID.cat);
         Launch();
-        Assert.Equal("15", Shown("BulletText"));
+        Assert.Equal("15", TextOf("BulletText"));
         Assert.Empty(EngineHost.Errors);
     }
 }

@@ -50,8 +50,7 @@ public class ExtrasTests : GameTest
     [Fact]
     public void ComingSoonShowsToast()
     {
-        ObscuredPrefs.SetInt("currentStage", Scenes.TargetKinds.Length);
-        ObscuredPrefs.SetInt("challengeStage", Scenes.TargetKinds.Length);
+        StartAt(Scenes.TargetKinds.Length);
         Launch();
         Play();
         ShootAtCentre();

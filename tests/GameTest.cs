@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -34,6 +36,17 @@ public abstract class GameTest : IDisposable
     protected static void Wait(float seconds) => EngineHost.Run(seconds);
 
     protected static void Click(string name) => Assert.True(EngineHost.Click(name), "no active button " + name);
+
+    protected static string TextOf(string name) => GameObject.Find(name).GetComponent<Text>().text;
+
+    protected static bool Active(string name) => GameObject.Find(name) != null;
+
+    /// <summary>Saved progress for a launch at that stage, unlocked up to it.</summary>
+    protected static void StartAt(int stage)
+    {
+        ObscuredPrefs.SetInt("currentStage", stage);
+        ObscuredPrefs.SetInt("challengeStage", stage);
+    }
 
     protected static T Find<T>() where T : UnityEngine.Object => Resources.FindObjectsOfTypeAll<T>()[0];
 

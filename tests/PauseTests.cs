@@ -1,13 +1,8 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class PauseTests : GameTest
 {
-    static string Shown(string name) => GameObject.Find(name).GetComponent<Text>().text;
-
-    static bool Active(string name) => GameObject.Find(name) != null;
-
     static int Stage => Find<StageSaver>().SavedCurrentStageID;
 
     [Fact]
@@ -30,11 +25,11 @@ public class PauseTests : GameTest
         EngineHost.Tap();
         Click("PauseButton");
         Assert.Contains("ads: banner hidden", Output);
-        Assert.Equal("STAGE 2", Shown("StageText"));
+        Assert.Equal("STAGE 2", TextOf("StageText"));
         Wait(0.15f);
         Assert.InRange(((RectTransform)GameObject.Find("Slider").transform).anchoredPosition.x, -1000, -1);
         Click("StagePrevious");
-        Assert.Equal("STAGE 1", Shown("StageText"));
+        Assert.Equal("STAGE 1", TextOf("StageText"));
         Click("Resume");
         Wait(0.4f);
         Assert.False(Active("Pause"));
@@ -57,7 +52,7 @@ public class PauseTests : GameTest
         EngineHost.Tap();
         Assert.Equal(Game.Status.PlayStart, Find<Game>().GameStatus.Value);
         Click("StageNext");
-        Assert.Equal("STAGE 2 LOCKED", Shown("StageText"));
+        Assert.Equal("STAGE 2 LOCKED", TextOf("StageText"));
         Click("Resume");
         Wait(0.3f);
         Assert.Equal(1, Stage);

@@ -6,10 +6,6 @@ using Xunit;
 
 public class PlayTests : GameTest
 {
-    static string Shown(string name) => GameObject.Find(name).GetComponent<Text>().text;
-
-    static bool Active(string name) => GameObject.Find(name) != null;
-
     static int ActiveCopies(string pool) => GameObject.Find(pool).transform.GetComponentsInChildrenNoneRoot<SpriteRenderer>().Length;
 
     [Fact]
@@ -32,8 +28,8 @@ public class PlayTests : GameTest
         Wait(0.5f);
         Assert.Contains("sound: shoot", Output);
         Assert.Contains("haptic: HeavyImpact", Output);
-        Assert.Equal("11", Shown("BulletText"));
-        Assert.InRange(int.Parse(Shown("RollableDistanceText")), 1, 109);
+        Assert.Equal("11", TextOf("BulletText"));
+        Assert.InRange(int.Parse(TextOf("RollableDistanceText")), 1, 109);
         Wait(0.6f);
         Assert.Contains("sound: hit", Output);
         Assert.Equal(1, ActiveCopies("BulletHole"));
@@ -55,7 +51,7 @@ public class PlayTests : GameTest
         Assert.Equal(0, ActiveCopies("BulletHole"));
         Assert.Equal(1, ActiveCopies("Dust"));
         Assert.Equal(Game.Status.PlayStart, Find<Game>().GameStatus.Value);
-        Assert.Equal("11", Shown("BulletText"));
+        Assert.Equal("11", TextOf("BulletText"));
         Wait(0.5f);
         Assert.True(Active("HorizontalAimLine"));
         Assert.False(Active("VerticalAimLine"));
@@ -89,7 +85,7 @@ public class PlayTests : GameTest
         Assert.Equal(1, ObscuredPrefs.GetInt("clearBulletNum1"));
         Assert.True(Active("Next"));
         Assert.False(Active("ComingSoon"));
-        Assert.Equal("SHOOT 34 MORE BULLET", Shown("ShootMoreBullet"));
+        Assert.Equal("SHOOT 34 MORE BULLET", TextOf("ShootMoreBullet"));
         Assert.False(ObscuredPrefs.GetBool("clearStage1"));
         Wait(0.8f);
         Assert.True(ObscuredPrefs.GetBool("clearStage1"));
@@ -126,8 +122,7 @@ public class PlayTests : GameTest
     [Fact]
     public void LastStageShowsComingSoonAndUnlocksNothing()
     {
-        ObscuredPrefs.SetInt("currentStage", Scenes.TargetKinds.Length);
-        ObscuredPrefs.SetInt("challengeStage", Scenes.TargetKinds.Length);
+        StartAt(Scenes.TargetKinds.Length);
         Launch();
         Play();
         ShootAtCentre();

@@ -1,13 +1,10 @@
 using CodeStage.AntiCheat.ObscuredTypes;
 using Tan.Third;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class RifleTests : GameTest
 {
-    static string TextOf(string name) => GameObject.Find(name).GetComponent<Text>().text;
-
     static void OpenRiflePage(string button, int presses)
     {
         Click("PauseButton");
@@ -51,8 +48,7 @@ public class RifleTests : GameTest
     [Fact]
     public void ClearingCatStageGivesCatRifleAndOpensRifleSelector()
     {
-        ObscuredPrefs.SetInt("currentStage", 3);
-        ObscuredPrefs.SetInt("challengeStage", 3);
+        StartAt(3);
         Launch();
         Play();
         ShootAtCentre();

@@ -54,8 +54,7 @@ public class SkipTests : GameTest
     [Fact]
     public void UnclearedCatShowsSkipAtOnceAndClearedCatDoesNot()
     {
-        ObscuredPrefs.SetInt("currentStage", 3);
-        ObscuredPrefs.SetInt("challengeStage", 3);
+        StartAt(3);
         Launch();
         Play();
         Assert.True(SkipShown);

@@ -6,12 +6,6 @@ using Xunit;
 
 public class TargetTests : GameTest
 {
-    static void StartAt(int stage)
-    {
-        ObscuredPrefs.SetInt("currentStage", stage);
-        ObscuredPrefs.SetInt("challengeStage", stage);
-    }
-
     /// <summary>From the start of play: stops the horizontal line at the stage's aim and the vertical one after
     /// that many seconds of sway (0.1 s: x = 1.08, 0.16 s: x = 1.69, 1.1 s: x = -1.08), then waits until the shot lands.</summary>
     static void Shoot(float vertical)
