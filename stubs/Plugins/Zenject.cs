@@ -53,9 +53,7 @@ namespace Zenject
         public object Resolve(Type type, object id)
         {
             if (bindings.TryGetValue((type, id), out var found)) return found;
-            var match = bindings.FirstOrDefault(b => Equals(b.Key.Item2, id) && type.IsAssignableFrom(b.Key.Item1));
-            if (match.Key.Item1 == null) throw new ZenjectException("Unable to resolve '" + type.Name + (id == null ? "" : "' with id '" + id) + "'");
-            return match.Value;
+            throw new ZenjectException("Unable to resolve '" + type.Name + (id == null ? "" : "' with id '" + id) + "'");
         }
 
         /// <summary>Fills the [Inject] fields of the object, those of its base classes too.</summary>

@@ -30,7 +30,6 @@ namespace UnityEngine
     {
         public Color color = Color.white;
         public Material() { }
-        public Material(Material source) { color = source.color; name = source.name; }
     }
 
     public class Renderer : Component
@@ -38,14 +37,12 @@ namespace UnityEngine
         public bool enabled = true;
         Material mat;
         public Material material { get { return mat ?? (mat = new Material()); } set { mat = value; } }
-        public Material sharedMaterial { get { return material; } set { material = value; } }
     }
 
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
     }
 
     public class TrailRenderer : Renderer
@@ -87,9 +84,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1;
         public void PlayOneShot(AudioClip clip, float volumeScale = 1) => Console.WriteLine("sound: " + clip.name);
-        public void Play() => Console.WriteLine("sound: " + clip.name);
     }
 
     public abstract class Collider2D : Behaviour
@@ -140,8 +135,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
-        public Transform transform => collider == null ? null : collider.transform;
     }
 
     public static class Physics2D
@@ -154,7 +147,7 @@ namespace UnityEngine
             {
                 if (count == results.Length) break;
                 if (c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && c.OverlapPoint(origin))
-                    results[count++] = new RaycastHit2D { collider = c, point = origin };
+                    results[count++] = new RaycastHit2D { collider = c };
             }
             return count;
         }
@@ -165,11 +158,7 @@ namespace UnityEngine
         public Vector2 velocity;
         public float angularVelocity;
         public bool isKinematic;
-        public float gravityScale = 1;
-        public bool IsSleeping() => sleeping;
-        bool sleeping;
-        public void Sleep() { sleeping = true; velocity = Vector2.zero; angularVelocity = 0; }
-        public void WakeUp() { sleeping = false; }
+        public void Sleep() { velocity = Vector2.zero; angularVelocity = 0; }
     }
 
     public class ParticleSystem : Component

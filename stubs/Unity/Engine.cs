@@ -194,7 +194,6 @@ namespace UnityEngine
                 c.wait = y;
                 c.frame = Time.frameCount;
                 if (y is WaitForSeconds w) c.resumeAt = Time.timeAsDouble + w.seconds;
-                if (y is WaitForSecondsRealtime r) c.resumeAt = Time.realtimeAsDouble + r.seconds;
                 return;
             }
         }
@@ -206,7 +205,6 @@ namespace UnityEngine
             {
                 case WaitForEndOfFrame _: return endOfFrame;
                 case WaitForSeconds _: return !endOfFrame && Time.timeAsDouble + 1e-6 >= c.resumeAt;
-                case WaitForSecondsRealtime _: return !endOfFrame && Time.realtimeAsDouble + 1e-6 >= c.resumeAt;
                 case Coroutine other: return !endOfFrame && other.done;
                 case AsyncOperation op: return !endOfFrame && op.isDone;
                 default: return !endOfFrame;
@@ -319,7 +317,6 @@ namespace UnityEngine
             foreach (var b in Engine.behaviours.ToArray().Where(b => !b.destroyed && b.enableSent)) Engine.Send(b, "OnApplicationPause", paused);
         }
 
-        public static IEnumerable<GameObject> Roots => Engine.roots.ToArray();
 
         /// <summary>Destroys everything and resets time, so a test starts from an empty engine.</summary>
         public static void Reset()
@@ -343,11 +340,9 @@ namespace UnityEngine
         internal static double timeAsDouble, realtimeAsDouble, unscaledAsDouble;
         public static float timeScale { get { return scale; } set { scale = value; } }
         public static float time => (float)timeAsDouble;
-        public static float unscaledTime => (float)unscaledAsDouble;
         public static float realtimeSinceStartup => (float)realtimeAsDouble;
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float fixedDeltaTime = 0.02f;
         public static int frameCount { get; private set; }
 
         internal static void Advance(float dt)
@@ -381,7 +376,6 @@ namespace UnityEngine
     {
         public static RuntimePlatform platform = RuntimePlatform.Android;
         public static int targetFrameRate = -1;
-        public static bool isPlaying => true;
 
         /// <summary>A browser is a device: the URL is logged.</summary>
         public static void OpenURL(string url) => Console.WriteLine("open url: " + url);
@@ -438,8 +432,6 @@ namespace UnityEngine
         public static void DeleteAll() { Values.Clear(); Save(); }
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var v) && int.TryParse(v, out var i) ? i : defaultValue;
         public static void SetInt(string key, int value) => Set(key, value.ToString());
-        public static float GetFloat(string key, float defaultValue = 0) => Values.TryGetValue(key, out var v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var f) ? f : defaultValue;
-        public static void SetFloat(string key, float value) => Set(key, value.ToString("R", System.Globalization.CultureInfo.InvariantCulture));
         public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) ? v : defaultValue;
         public static void SetString(string key, string value) => Set(key, value);
     }

@@ -50,7 +50,6 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1;
 
         /// <summary>Sizes the RectTransform to the sprite's pixels.</summary>
         public void SetNativeSize()
