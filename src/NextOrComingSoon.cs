@@ -4,8 +4,8 @@ using UnityEngine;
 using Zenject;
 
 /// <summary>
-/// On the result screen shows "Next", or "Coming soon" on the last stage, and tells when it has
-/// popped in.
+/// On the result screen shows "Next", or "Coming soon" on the last stage, and tells when it is
+/// shown.
 /// </summary>
 public class NextOrComingSoon : MonoBehaviour
 {
@@ -41,11 +41,9 @@ public class NextOrComingSoon : MonoBehaviour
 
         Transform shown = isExistNext ? next.transform : comingSoon.transform;
         shown.localScale = Vector3.zero;
-        shown.DOScale(Vector3.one, 0.3f).OnComplete(OnShowComplete);
-    }
-
-    private void OnShowComplete()
-    {
+        shown.DOScale(Vector3.one, 0.3f);
+        // Sent at once, not when the pop-in ends: a result button pressed meanwhile already moves the
+        // current stage, which StageController then marks cleared.
         resultUIShowCompleteStream.OnNext(Unit.Default);
     }
 }

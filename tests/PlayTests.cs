@@ -86,14 +86,29 @@ public class PlayTests : GameTest
         Assert.True(Active("Next"));
         Assert.False(Active("ComingSoon"));
         Assert.Equal("SHOOT 34 MORE BULLET", TextOf("ShootMoreBullet"));
-        Assert.False(ObscuredPrefs.GetBool("clearStage1"));
-        Wait(0.8f);
         Assert.True(ObscuredPrefs.GetBool("clearStage1"));
+        Wait(0.8f);
         Assert.Equal(2, ObscuredPrefs.GetInt("challengeStage"));
         Assert.Equal(-2.5f, Camera.main.transform.position.y, 2);
         Assert.Contains("achievement: report clear_stage_1 100", Output);
         Assert.Contains("analytics: try 1\nanalytics: clearStage1 1\nanalytics: clearStageBullet1 1", Output);
         Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void NextPressedAsTheResultShowsClearsThePlayedStage()
+    {
+        ObscuredPrefs.SetInt("challengeStage", 3);
+        Launch();
+        Play();
+        ShootAtCentre();
+        Wait(0.9f);
+        Click("Next");
+        Wait(1);
+        Assert.True(ObscuredPrefs.GetBool("clearStage1"));
+        Assert.False(ObscuredPrefs.GetBool("clearStage2"));
+        Assert.Equal(3, ObscuredPrefs.GetInt("challengeStage"));
+        Assert.Equal(2, ObscuredPrefs.GetInt("currentStage"));
     }
 
     [Fact]
