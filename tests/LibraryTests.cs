@@ -48,7 +48,8 @@ public class LibraryTests : GameTest
 
     public struct CoinModel : IPersistenceIdentifiable
     {
-        public int id, value;
+        [SerializeField] int id;
+        public int value;
         public int GetPersistenceId() => id;
         public void SetPersistenceId(int id) => this.id = id;
     }

@@ -1,5 +1,4 @@
 using System.Collections;
-using System.Text.Json;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -11,8 +10,6 @@ namespace Tan.Util
     /// </summary>
     public static class Util
     {
-        private static readonly JsonSerializerOptions jsonOptions = new JsonSerializerOptions { IncludeFields = true };
-
         /// <summary>
         /// Depth-first search of all descendants, inactive ones too; null if none has the name.
         /// </summary>
@@ -186,16 +183,16 @@ namespace Tan.Util
         }
 
         /// <summary>
-        /// A JSON string of the object's public fields and properties.
+        /// A JSON string of the object's public and [SerializeField] fields, as Unity saves them.
         /// </summary>
         public static string SerializeObjToString<T>(T obj)
         {
-            return JsonSerializer.Serialize(obj, jsonOptions);
+            return JsonUtility.ToJson(obj);
         }
 
         public static T DeserializeStringSerializedToObj<T>(string serialized)
         {
-            return JsonSerializer.Deserialize<T>(serialized, jsonOptions);
+            return JsonUtility.FromJson<T>(serialized);
         }
 
         /// <summary>
