@@ -79,7 +79,7 @@ public class ExtrasTests : GameTest
         Assert.NotNull(GameObject.Find("Lobby"));
         Play();
         Assert.Null(GameObject.Find("Lobby"));
-        Find<GameObjectExposer>().SetActiveTrue();
+        Resources.FindObjectsOfTypeAll<GameObjectExposer>().Single(exposer => exposer.name == "Lobby").SetActiveTrue();
         Assert.NotNull(GameObject.Find("Lobby"));
         Assert.Empty(EngineHost.Errors);
     }

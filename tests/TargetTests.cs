@@ -53,6 +53,12 @@ public class TargetTests : GameTest
         Assert.Equal(Game.Status.PlayStart, Status);
         Shoot(0.1f);
         Assert.Equal(Game.Status.StageEnd, Status);
+        var rings = Find<CircusRing>().GetComponentsInChildren<PositionTween>();
+        Assert.DoesNotContain(rings, ring => ring.IsPlaying());
+        Wait(2);
+        Click("Retry");
+        Wait(0.5f);
+        Assert.All(rings, ring => Assert.True(ring.IsPlaying()));
         Assert.Empty(EngineHost.Errors);
     }
 

@@ -1,12 +1,13 @@
 // Stand-in for the DOTween tweening plug-in (DG.Tweening, DOTween Pro components), written for this project: only what the game's scripts call.
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Events;
 
 namespace DG.Tweening
 {
     /// <summary>
     /// Base of the tween components: the tween is built paused on first access to <see cref="tween"/> (again after a
-    /// kill), played in Awake when autoPlay, and never auto-killed.
+    /// kill), played from its start each time the object is enabled when autoPlay, and never auto-killed.
     /// </summary>
     public abstract class ABSAnimationComponent : MonoBehaviour
     {
@@ -14,6 +15,7 @@ namespace DG.Tweening
         public int loops = 1;
         public LoopType loopType;
         public bool autoPlay = true;
+        public UnityEvent onComplete = new UnityEvent();
 
         Tween built;
 
@@ -28,13 +30,13 @@ namespace DG.Tweening
                     built = Build();
                     built.Pause();
                     built.autoKill = false;
-                    built.SetLoops(loops, loopType);
+                    built.SetLoops(loops, loopType).OnComplete(onComplete.Invoke);
                 }
                 return built;
             }
         }
 
-        void Awake() { if (autoPlay) tween.Play(); }
+        void OnEnable() { if (autoPlay) tween.Restart(); }
 
         public void DOPlay() { tween.Play(); }
         public void DOPause() { tween.Pause(); }

@@ -170,6 +170,7 @@ namespace UnityEngine
                 {
                     var v = f.GetValue(from);
                     if (v is Object o && map.TryGetValue(o, out var mapped)) v = mapped;
+                    else if (v is Events.UnityEvent e) v = e.Copy(map);
                     f.SetValue(to, v);
                 }
             }

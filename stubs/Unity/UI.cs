@@ -16,6 +16,15 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public void RemoveAllListeners() => listeners.Clear();
         public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
+
+        /// <summary>For Instantiate: a listener on an object of the copied hierarchy calls that object's copy.</summary>
+        internal UnityEvent Copy(Dictionary<Object, Object> map)
+        {
+            var copy = new UnityEvent();
+            foreach (var l in listeners)
+                copy.listeners.Add(l.Target is Object o && map.TryGetValue(o, out var m) ? (UnityAction)Delegate.CreateDelegate(typeof(UnityAction), m, l.Method) : l);
+            return copy;
+        }
     }
 
     [Serializable]

@@ -13,14 +13,14 @@ namespace Tan.Tween
         public float duration = 1;
         public Vector3 fromLocalPos;
         public Vector3 toLocalPos;
-        public bool playOnStart;
+        public bool playOnEnable;
 
         private float time;
         private bool isPlaying;
 
-        void Start()
+        void OnEnable()
         {
-            if (playOnStart)
+            if (playOnEnable)
             {
                 Play();
             }
