@@ -167,6 +167,22 @@ public class RifleTests : GameTest
     }
 
     [Fact]
+    public void PaidNoAdsOfferTurnsOnPremiumAtOnce()
+    {
+        Launch();
+        Click("NoAdsOffer");
+        Wait(0.1f);
+        Assert.NotNull(GameObject.Find("NoAdsOffer"));
+        Find<IAP>().answerPaid = true;
+        Click("NoAdsOffer");
+        Wait(0.1f);
+        Assert.NotNull(GameObject.Find("Premium"));
+        Assert.Null(GameObject.Find("AdsReload"));
+        Assert.True(Find<RifleSaver>().IsOwn(RifleID.modern2));
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
     public void RestoredPurchasesUnlockPremiumAndModernRifle()
     {
         var binder = new GameObject("Restore").AddComponent<RestorePreBinder>();
