@@ -7,7 +7,7 @@ using UnityEngine;
 public class PauseSlider : MonoBehaviour
 {
     public Vector2 hiddenPosition;
-    public Vector2 shownPosition;
+    public float shownPositionX;
     public float duration = 0.3f;
 
     private RectTransform rectTransform;
@@ -21,12 +21,12 @@ public class PauseSlider : MonoBehaviour
     {
         rectTransform.DOKill();
         rectTransform.anchoredPosition = hiddenPosition;
-        rectTransform.DOAnchorPosX(shownPosition.x, duration).SetUpdate(true);
+        rectTransform.DOAnchorPosX(shownPositionX, duration).SetUpdate(true);
     }
 
-    public void HideSlider(System.Action callback)
+    public void HideSlider(TweenCallback callback)
     {
         rectTransform.DOKill();
-        rectTransform.DOAnchorPosX(hiddenPosition.x, duration).SetUpdate(true).OnComplete(callback.Invoke);
+        rectTransform.DOAnchorPosX(hiddenPosition.x, duration).SetUpdate(true).OnComplete(callback);
     }
 }

@@ -11,19 +11,18 @@ public class SoundPlayer : Singleton<SoundPlayer>
 
     private AudioSource audioSource;
 
+    protected SoundPlayer()
+    {
+    }
+
     public bool MuteHaptic
     {
         get { return PlayerPrefs.GetInt("MuteHaptic", 0) == 1; }
-        set { PlayerPrefs.SetInt("MuteHaptic", value ? 1 : 0); }
     }
 
     void Awake()
     {
         audioSource = GetComponent<AudioSource>();
-        if (audioSource == null)
-        {
-            audioSource = gameObject.AddComponent<AudioSource>();
-        }
     }
 
     public void PlayOneShotEffect(string clipName, float delay = 0)
@@ -42,7 +41,6 @@ public class SoundPlayer : Singleton<SoundPlayer>
                 return;
             }
         }
-        Debug.LogWarning("SoundPlayer: no clip named " + clipName);
     }
 
     private IEnumerator PlayDelayed(string clipName, float delay)

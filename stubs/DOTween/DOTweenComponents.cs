@@ -49,7 +49,7 @@ namespace DG.Tweening
     /// </summary>
     public class DOTweenAnimation : ABSAnimationComponent
     {
-        public enum AnimationType { Move, LocalMove, Rotate, LocalRotate, Scale, Fade }
+        public enum AnimationType { LocalMove, LocalRotate, Fade }
 
         public AnimationType animationType;
         public Vector3 endValueV3;
@@ -64,11 +64,8 @@ namespace DG.Tweening
             Tweener t;
             switch (animationType)
             {
-                case AnimationType.Move: t = tr.DOMove(endValueV3, duration); break;
                 case AnimationType.LocalMove: t = ShortcutExtensions.VectorTo(tr, duration, () => tr.localPosition, v => tr.localPosition = v, endValueV3); break;
-                case AnimationType.Rotate: t = tr.DORotate(endValueV3, duration); break;
                 case AnimationType.LocalRotate: t = tr.DOLocalRotate(endValueV3, duration); break;
-                case AnimationType.Scale: t = tr.DOScale(endValueV3, duration); break;
                 default: t = GetComponent<SpriteRenderer>().DOFade(endValueFloat, duration); break;
             }
             return t.SetEase(easeType).SetDelay(delay).SetRelative(isRelative);
@@ -83,13 +80,11 @@ namespace DG.Tweening
     {
         public List<Vector3> wps = new List<Vector3>();
         public Ease easeType = Ease.Linear;
-        public bool isLocal;
 
         protected override Tween Build()
         {
             var tr = transform;
-            bool local = isLocal;
-            var points = new List<Vector3> { local ? tr.localPosition : tr.position };
+            var points = new List<Vector3> { tr.position };
             if (wps != null) points.AddRange(wps);
             var lengths = new float[points.Count];   // distance from the start to each point
             for (int i = 1; i < points.Count; i++)
@@ -103,7 +98,7 @@ namespace DG.Tweening
                 while (i < points.Count - 1 && lengths[i] < d) i++;
                 Vector3 p = points.Count == 1 ? points[0]
                     : Vector3.LerpUnclamped(points[i - 1], points[i], lengths[i] > lengths[i - 1] ? (d - lengths[i - 1]) / (lengths[i] - lengths[i - 1]) : 1f);
-                if (local) tr.localPosition = p; else tr.position = p;
+                tr.position = p;
             });
             return t.SetEase(easeType);
         }

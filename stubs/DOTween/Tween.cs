@@ -9,8 +9,8 @@ namespace DG.Tweening
 
     public enum LoopType { Restart, Yoyo }
 
-    /// <summary>Flash is approximated as Linear; names without their own curve fall back to OutQuad.</summary>
-    public enum Ease { Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, Flash }
+    /// <summary>Flash is approximated as Linear.</summary>
+    public enum Ease { Linear, OutSine, InOutSine, OutQuad, Flash }
 
     /// <summary>
     /// A running animation of one value. Start values are captured when the tween first starts
@@ -184,14 +184,8 @@ namespace DG.Tweening
             switch (ease)
             {
                 case Ease.Linear: case Ease.Flash: return t;
-                case Ease.InSine: return 1f - MathF.Cos(t * halfPi);
                 case Ease.OutSine: return MathF.Sin(t * halfPi);
                 case Ease.InOutSine: return (1f - MathF.Cos(MathF.PI * t)) / 2f;
-                case Ease.InQuad: return t * t;
-                case Ease.InOutQuad: return t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
-                case Ease.InCubic: return t * t * t;
-                case Ease.OutCubic: return 1f - (1f - t) * (1f - t) * (1f - t);
-                case Ease.InOutCubic: return t < 0.5f ? 4f * t * t * t : 1f - 4f * (1f - t) * (1f - t) * (1f - t);
                 default: return 1f - (1f - t) * (1f - t); // OutQuad
             }
         }

@@ -209,14 +209,6 @@ namespace DG.Tweening
 
         public static int DOKill(this Component target, bool complete = false) => DOTween.ForTarget(target, t => t.Kill(complete));
         public static int DOPause(this Component target) => DOTween.ForTarget(target, t => t.Pause());
-        public static int DOPlay(this Component target) => DOTween.ForTarget(target, t => t.Play());
-        public static int DORestart(this Component target) => DOTween.ForTarget(target, t => t.Restart());
         public static int DOComplete(this Component target) => DOTween.ForTarget(target, t => t.Complete());
-
-        public static int DOKill(this Material target, bool complete = false) => DOTween.ForTarget(target, t => t.Kill(complete));
-        public static int DOPause(this Material target) => DOTween.ForTarget(target, t => t.Pause());
-        public static int DOPlay(this Material target) => DOTween.ForTarget(target, t => t.Play());
-        public static int DORestart(this Material target) => DOTween.ForTarget(target, t => t.Restart());
-        public static int DOComplete(this Material target) => DOTween.ForTarget(target, t => t.Complete());
     }
 }

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace MoreMountains.NiceVibrations
 {
-    public enum HapticTypes { Selection, Success, Warning, Failure, LightImpact, MediumImpact, HeavyImpact }
+    public enum HapticTypes { Success, Warning, HeavyImpact }
 
     public static class MMVibrationManager
     {

@@ -12,7 +12,6 @@ namespace Zenject
     public class InjectAttribute : Attribute
     {
         public object Id { get; set; }
-        public bool Optional { get; set; }
     }
 
     public interface IInitializable
@@ -65,8 +64,7 @@ namespace Zenject
                 {
                     var attr = f.GetCustomAttribute<InjectAttribute>();
                     if (attr == null) continue;
-                    try { f.SetValue(target, Resolve(f.FieldType, attr.Id)); }
-                    catch (ZenjectException) when (attr.Optional) { }
+                    f.SetValue(target, Resolve(f.FieldType, attr.Id));
                 }
             }
         }

@@ -9,20 +9,18 @@ namespace UnityEngine
 {
     public class Texture2D : Object
     {
-        public int width, height;
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height) { }
     }
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
         /// <summary>In pixels, like Unity's.</summary>
         public Vector2 pivot { get; private set; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height) };
+            return new Sprite { rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height) };
         }
     }
 
@@ -55,7 +53,6 @@ namespace UnityEngine
     /// <summary>Orthographic: screen pixels map linearly onto the camera's view.</summary>
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5;
         public float aspect => (float)Screen.width / Screen.height;
 
@@ -89,13 +86,12 @@ namespace UnityEngine
 
     public abstract class Collider2D : Behaviour
     {
-        public Vector2 offset;
         /// <summary>Whether the world point lies inside the collider's shape as seen on the XY plane.</summary>
         public abstract bool OverlapPoint(Vector2 point);
 
         protected bool InPolygon(Vector2 p, IList<Vector2> local)
         {
-            var w = local.Select(v => (Vector2)transform.TransformPoint(v + offset)).ToArray();
+            var w = local.Select(v => (Vector2)transform.TransformPoint(v)).ToArray();
             bool inside = false;
             for (int i = 0, j = w.Length - 1; i < w.Length; j = i++)
                 if ((w[i].y > p.y) != (w[j].y > p.y) && p.x < (w[j].x - w[i].x) * (p.y - w[i].y) / (w[j].y - w[i].y) + w[i].x)
@@ -111,18 +107,7 @@ namespace UnityEngine
         public override bool OverlapPoint(Vector2 point)
         {
             var s = transform.lossyScale;
-            return Vector2.Distance(transform.TransformPoint(offset), point) <= radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y));
-        }
-    }
-
-    public class BoxCollider2D : Collider2D
-    {
-        public Vector2 size = Vector2.one;
-
-        public override bool OverlapPoint(Vector2 point)
-        {
-            float x = size.x / 2, y = size.y / 2;
-            return InPolygon(point, new[] { new Vector2(-x, -y), new Vector2(x, -y), new Vector2(x, y), new Vector2(-x, y) });
+            return Vector2.Distance(transform.position, point) <= radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y));
         }
     }
 

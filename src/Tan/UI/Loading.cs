@@ -10,6 +10,10 @@ namespace Tan.UI
     {
         public GameObject overlay;
 
+        protected Loading()
+        {
+        }
+
         public void Show()
         {
             overlay.SetActive(true);

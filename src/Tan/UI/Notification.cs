@@ -4,31 +4,21 @@ using UnityEngine;
 namespace Tan.UI
 {
     /// <summary>
-    /// Draws attention to an icon with a light pulse and an optional badge until LagerThat.
+    /// Draws attention to an icon with a light pulse until LagerThat.
     /// </summary>
     public class Notification : MonoBehaviour
     {
-        public GameObject badge;
-
         public void NotifyWeak()
         {
             transform.DOKill();
             transform.localScale = Vector3.one;
             transform.DOScale(1.15f, 0.5f).SetLoops(-1, LoopType.Yoyo);
-            if (badge != null)
-            {
-                badge.SetActive(true);
-            }
         }
 
         public void LagerThat()
         {
             transform.DOKill();
             transform.localScale = Vector3.one;
-            if (badge != null)
-            {
-                badge.SetActive(false);
-            }
         }
     }
 }

@@ -7,14 +7,10 @@ namespace Tan.UI
     /// </summary>
     public class PositiveIntTextAggregator : MonoBehaviour
     {
-        private int value;
-
         public int Text
         {
-            get { return value; }
             set
             {
-                this.value = value;
                 GetComponent<UnityEngine.UI.Text>().text = Mathf.Max(0, value).ToString();
             }
         }
