@@ -18,7 +18,7 @@ namespace UnityEngine.Events
         /// <summary>For Instantiate: a listener on an object of the copied hierarchy calls that object's copy.</summary>
         internal UnityEvent Copy(Dictionary<Object, Object> map)
         {
-            var copy = new UnityEvent();
+            var copy = (UnityEvent)Activator.CreateInstance(GetType());
             foreach (var l in listeners)
                 copy.listeners.Add(l.Target is Object o && map.TryGetValue(o, out var m) ? (UnityAction)Delegate.CreateDelegate(typeof(UnityAction), m, l.Method) : l);
             return copy;
