@@ -18,6 +18,9 @@ public class Ant : TargetBehaviour {
         base.OnReset ();
         // The ant is put back at its fixed start point before the butter lift begins again.
         transform.position = new Vector2 (-0.13f, 1.667f);
+        // The last round's lift and looping shakes are killed before a new round starts.
+        antTrans.DOKill ();
+        butterTrans.DOKill ();
         LiftButterUp ();
     }
     /// <summary>
@@ -40,7 +43,7 @@ public class Ant : TargetBehaviour {
     }
     private void Move () {
         pathTween.DORestart ();
-        // The shakes loop forever; only OnPlayHit pauses them.
+        // The shakes loop forever; OnPlayHit pauses them and the next reset kills them.
         antTrans.DOShakeRotation (0.3f, 20f, 5, 90f).SetLoops (-1, LoopType.Yoyo);
         butterTrans.DOShakeRotation (0.3f, 20f, 5, 90f).SetLoops (-1, LoopType.Yoyo);
     }

@@ -25,11 +25,13 @@ public class Candle : PositionMemorableTarget {
     }
     private void RememberOtherCandle () {
         for (int i = 0; i < memoryCandleLights.Length; i++) {
-            // Only candles with a saved key are shown. Their glow tweens are created again on
-            // every reset and are paused only in OnDisable.
+            // Only candles with a saved key are shown. Their glow tweens are killed and created
+            // again on every reset, and are paused in OnDisable.
             if (PlayerPrefs.HasKey (memoryCandleLights [i].prefKey)) {
                 memoryCandleLights [i].candleLightTrans.gameObject.SetActive (true);
                 memoryCandleLights [i].candleLightTrans.position = Remember (memoryCandleLights [i].prefKey);
+                memoryCandleLights [i].lightGlowSprite.DOKill ();
+                memoryCandleLights [i].lightGlowSprite.transform.DOKill ();
 
                 memoryCandleLights [i].lightGlowSprite
                     .DOFade (0.5f, 0.1f)
@@ -44,6 +46,8 @@ public class Candle : PositionMemorableTarget {
     protected override void OnPlayHit () {
         base.OnPlayHit ();
         lightGlowSprite.gameObject.SetActive (true);
+        lightGlowSprite.DOKill ();
+        lightGlowSprite.transform.DOKill ();
         lightGlowSprite
             .DOFade (0.5f, 0.1f)
             .SetEase (Ease.Flash)
@@ -58,6 +62,7 @@ public class Candle : PositionMemorableTarget {
     protected override void OnDisable () {
         base.OnDisable ();
         lightGlowSprite.DOPause ();
+        lightGlowSprite.transform.DOPause ();
         for (int i = 0; i < memoryCandleLights.Length; i++) {
             memoryCandleLights [i].lightGlowSprite.DOPause();
             memoryCandleLights [i].lightGlowSprite.transform.DOPause();

@@ -14,7 +14,7 @@ public class ChosenTarget : TargetBehaviour {
             // A missing pref falls back to defaultPrefValue, which must match one of the info
             // prefValue entries.
             string value = PlayerPrefs.GetString (chosen [i].chosenPrefKey, chosen [i].defaultPrefValue);
-            int index = IndexOf (value);
+            int index = IndexOf (i, value);
             // IndexOf returns -1 when nothing matches, which makes this indexing throw.
             chosen [i].chosenRenderer.sprite = chosen [i].info [index].sprite;
             chosen [i].chosenRenderer.transform.position = chosen [i].info [index].pos;
@@ -22,15 +22,13 @@ public class ChosenTarget : TargetBehaviour {
     }
 
     /// <summary>
-    /// The search runs over every chosen entry, not just the caller's, and returns the first
-    /// match's index within its own info array.
+    /// The search runs over the info array of chosen entry i only and returns the match's index
+    /// within it.
     /// </summary>
-    protected int IndexOf (string prefValue) {
-        for (int i = 0; i < chosen.Length; i++) {
-            for (int j = 0; j < chosen [i].info.Length; j++) {
-                if (chosen [i].info [j].prefValue.Equals (prefValue, System.StringComparison.Ordinal)) {
-                    return j;
-                }
+    protected int IndexOf (int i, string prefValue) {
+        for (int j = 0; j < chosen [i].info.Length; j++) {
+            if (chosen [i].info [j].prefValue.Equals (prefValue, System.StringComparison.Ordinal)) {
+                return j;
             }
         }
         return -1;

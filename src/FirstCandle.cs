@@ -20,6 +20,9 @@ public class FirstCandle : PositionMemorableTarget {
     protected override void OnPlayHit () {
         base.OnPlayHit ();
         lightGlowSprite.gameObject.SetActive (true);
+        // The last hit's looping tweens are killed first, so hits do not stack them.
+        lightGlowSprite.DOKill ();
+        lightGlowSprite.transform.DOKill ();
         lightGlowSprite
             .DOFade (0.5f, 0.1f)
             .SetEase (Ease.Flash)
@@ -33,8 +36,8 @@ public class FirstCandle : PositionMemorableTarget {
     }
     protected override void OnDisable () {
         base.OnDisable ();
-        // The glow is paused rather than killed, so its looping tweens can still run on when
-        // re-enabled.
+        // The glow is paused rather than killed; the next hit kills and replaces its looping
+        // tweens.
         lightGlowSprite.DOPause ();
         lightGlowSprite.transform.DOPause();
     }

@@ -17,6 +17,7 @@ public class ShootMoreBullet : MonoBehaviour {
     int neededBullet = bulletNum - bullet.GetTotalShootBullet ();
     if (0 < neededBullet) {
       text.text = "SHOOT " + neededBullet + " MORE BULLET";
+      text.enabled = true;
     } else {
       text.enabled = false;
     }

@@ -21,6 +21,9 @@ public class SpriteFlashAnimator : MonoBehaviour
 
     public void Play(float start, float end, float duration, bool isPingPong = false)
     {
+        // An earlier fade, looping or not, is killed so it cannot fight the new one.
+        Stop();
+
         var color = sprite.color;
         color.a = start;
         sprite.color = color;

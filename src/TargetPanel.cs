@@ -46,6 +46,7 @@ public class TargetPanel : TargetBehaviour {
 
 	for (int i = 0; i < polygonCollider.Length; i++) {
 	    // 88 degrees lays the panel nearly flat, matching the lay-down tween.
+	    targetTrans[i].DOKill();
 	    targetTrans[i].localRotation = Quaternion.Euler(88, 0, 0);
 	}
 

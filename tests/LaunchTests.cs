@@ -49,6 +49,19 @@ public class LaunchTests : GameTest
     }
 
     [Fact]
+    public void ConfigReadBeforeItsAwakeCountsTheLaunchOnce()
+    {
+        var go = new GameObject("Config");
+        go.SetActive(false);
+        var config = go.AddComponent<Config>();
+        Assert.Equal(0, config.launchCount);
+        go.SetActive(true);
+        Assert.Equal(1, config.launchCount);
+        Assert.Equal(1, ObscuredPrefs.GetInt("launchCounter"));
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
     public void NarrowScreenShrinksTheWorld()
     {
         try

@@ -134,25 +134,28 @@ public class LibraryTests : GameTest
     public void LoadNSaverRestoresSavedObjects()
     {
         var prefab = new GameObject("Coin").AddComponent<Coin>();
-        CoinSaver NewSaver(bool load) => Make<CoinSaver>("Bank", s =>
+        CoinSaver NewSaver(string name, bool load) => Make<CoinSaver>(name, s =>
         {
             SetPrivate(s, typeof(LoadNSaver<Coin, CoinModel>), "map", new[] { new NamePrefabMap { prefab = prefab.gameObject } });
             s.loadOnStart = load;
         });
-        var saver = NewSaver(false);
-        var coins = new[] { 7, 9 }.Select(value =>
+        Coin SaveNew(CoinSaver saver, int value)
         {
             var coin = new GameObject("Coin").AddComponent<Coin>();
             coin.id = saver.GetNewPersistenceId();
             coin.value = value;
             saver.Save(coin);
             return coin;
-        }).ToArray();
+        }
+        var bank = NewSaver("Bank", false);
+        var coins = new[] { 7, 9 }.Select(value => SaveNew(bank, value)).ToArray();
         coins[0].value = 8;
-        saver.Save(coins[0]);
-        Assert.Equal(3, saver.GetNewPersistenceId());
+        bank.Save(coins[0]);
+        Assert.Equal(3, bank.GetNewPersistenceId());
+        // A saver on another object numbers its own coins from 1 and keeps them apart.
+        SaveNew(NewSaver("Purse", false), 5);
 
-        var restored = NewSaver(true);
+        var restored = NewSaver("Bank", true);
         EngineHost.Step();
         Assert.Equal(new[] { (1, 8), (2, 9) }, restored.loaded.Select(c => (c.id, c.value)));
         Assert.Empty(EngineHost.Errors);
@@ -268,6 +271,8 @@ public class LibraryTests : GameTest
         Assert.Equal(1, sprite.color.a);
         EngineHost.Run(0.75f);
         Assert.Equal(0, sprite.color.a);
+        flash.Play(0, 1, 0.5f, true);
+        EngineHost.Run(0.2f);
         flash.Play(0, 1, 0.5f, true);
         EngineHost.Run(0.75f);
         float alpha = sprite.color.a;

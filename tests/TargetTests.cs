@@ -1,5 +1,6 @@
 using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
+using DG.Tweening;
 using Tan.Tween;
 using UnityEngine;
 using Xunit;
@@ -114,6 +115,12 @@ public class TargetTests : GameTest
     {
         StartAt(10);
         Launch();
+        // A second entry on the same key, listing the choices the other way round.
+        var target = Resources.FindObjectsOfTypeAll<ChosenTarget>().Single(t => t.GetType() == typeof(ChosenTarget));
+        var reversed = target.chosen[0];
+        reversed.chosenRenderer = new GameObject("Reversed").AddComponent<SpriteRenderer>();
+        reversed.info = reversed.info.Reverse().ToArray();
+        target.chosen = new[] { target.chosen[0], reversed };
         Play();
         // A hit reported before any shot has landed: the bullet has hit nothing.
         Find<Game>().GameStatus.SetValueAndForceNotify(Game.Status.PlayHit);
@@ -125,6 +132,39 @@ public class TargetTests : GameTest
         var chosen = ((ChosenTarget)Find<StageController>().Target).chosen[0].chosenRenderer;
         Assert.Equal("Tomato", chosen.sprite.name);
         Assert.Equal(new Vector3(0.5f, 2.5f), chosen.transform.position);
+        Assert.Equal("Tomato", reversed.chosenRenderer.sprite.name);
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void CandleShowsTheSavedAimsAndKeepsOneGlowLoopEach()
+    {
+        void HitRetryAndHit()
+        {
+            ShootAtCentre();
+            Wait(2);
+            Click("Retry");
+            ShootAtCentre();
+            Wait(2);
+        }
+        StartAt(13);
+        Launch();
+        Play();
+        HitRetryAndHit();
+        var firstGlow = Find<FirstCandle>().transform.Find("LightGlow").GetComponent<SpriteRenderer>();
+        Assert.Equal((1, 1), (firstGlow.DOPause(), firstGlow.transform.DOPause()));
+        Click("Next");
+        ShootAtCentre();
+        Wait(2);
+        Click("Next");
+        HitRetryAndHit();
+        var candle = Find<Candle>();
+        Assert.Equal((1, 1), (candle.lightGlowSprite.DOPause(), candle.lightGlowSprite.transform.DOPause()));
+        Assert.All(candle.memoryCandleLights, light =>
+        {
+            Assert.Equal((0, 2), (Mathf.RoundToInt(light.candleLightTrans.position.x), Mathf.RoundToInt(light.candleLightTrans.position.y)));
+            Assert.Equal((1, 1), (light.lightGlowSprite.DOPause(), light.lightGlowSprite.transform.DOPause()));
+        });
         Assert.Empty(EngineHost.Errors);
     }
 }

@@ -58,8 +58,15 @@ namespace Tan.Application
 
         private void Awake()
         {
-            playTimeCounter = gameObject.AddComponent<PlayTimeCounter>();
-            launchAppCounter = gameObject.AddComponent<LaunchAppCounter>();
+            // A getter read before Awake has already added its counter.
+            if (playTimeCounter == null)
+            {
+                playTimeCounter = gameObject.AddComponent<PlayTimeCounter>();
+            }
+            if (launchAppCounter == null)
+            {
+                launchAppCounter = gameObject.AddComponent<LaunchAppCounter>();
+            }
 
             // Applied once in Awake. Changing targetFrameRate later has no effect until the next
             // Awake.

@@ -17,7 +17,7 @@ namespace Tan.Persistence
 
         /// <summary>
         /// Key layout, for a GameObject named Spawner and id 3: "saveNumberOfSpawner",
-        /// "nameIdOfSpawner3", "dataOf3". The data key carries only the id.
+        /// "nameIdOfSpawner3", "dataOfSpawner3".
         /// </summary>
         private string prefKeySaveNumberOf = "saveNumberOf";
         private string prefixNameId = "nameIdOf";
@@ -54,6 +54,7 @@ namespace Tan.Persistence
             // keys.
             prefKeySaveNumberOf += name;
             prefixNameId += name;
+            prefixData += name;
         }
 
         private void InitKey()
