@@ -112,7 +112,7 @@ public class StageRifleReporter : GameBehaviour
 
     public void OnRifleButtonClick()
     {
-        rifleIconNoti.LagerThat();
+        rifleIconNoti.StopNotify();
     }
 
     void ShowRifleSelectUI()

@@ -4,7 +4,7 @@ using UnityEngine;
 namespace Tan.UI
 {
     /// <summary>
-    /// Draws attention to an icon with a light pulse until LagerThat.
+    /// Draws attention to an icon with a light pulse until StopNotify.
     /// </summary>
     public class Notification : MonoBehaviour
     {
@@ -15,7 +15,7 @@ namespace Tan.UI
             transform.DOScale(1.15f, 0.5f).SetLoops(-1, LoopType.Yoyo);
         }
 
-        public void LagerThat()
+        public void StopNotify()
         {
             transform.DOKill();
             transform.localScale = Vector3.one;
