@@ -59,8 +59,8 @@ public class Cartridge : GameBehaviour
     private void ReloadColdStart()
     {
         // Fills to full capacity only once per install; the flag blocks later launches.
-        bool isAlreadysignal = ObscuredPrefs.GetBool("prefColdStartReload", false);
-        if (!isAlreadysignal)
+        bool isColdStartReloaded = ObscuredPrefs.GetBool("prefColdStartReload", false);
+        if (!isColdStartReloaded)
         {
             BulletNum = capacity;
             ObscuredPrefs.SetBool("prefColdStartReload", true);

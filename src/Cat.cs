@@ -9,16 +9,16 @@ public class Cat : TargetBehaviour {
     /// Injected, so the cat needs a Zenject context that binds AdsSkip.
     /// </summary>
     [Inject] private AdsSkip adSkip;
-    private GameObject ShiveringGo;
+    private GameObject shiveringGo;
     private GameObject heartEyeLeftGo;
 
     protected override void Awake () {
-        ShiveringGo = transform.Find ("Shivering").gameObject;
+        shiveringGo = transform.Find ("Shivering").gameObject;
         heartEyeLeftGo = transform.Find ("HeartEyeLeft").gameObject;
         base.Awake ();
     }
     protected override void OnPlayHit () {
-        ShiveringGo.SetActive (false);
+        shiveringGo.SetActive (false);
         ShowHeartEyes ();
     }
     private void ShowHeartEyes () {
@@ -30,7 +30,7 @@ public class Cat : TargetBehaviour {
     }
     protected override void OnReset () {
         base.OnReset ();
-        ShiveringGo.SetActive (true);
+        shiveringGo.SetActive (true);
         HideHeartEyes ();
         // The skip button is offered only while this target is not yet cleared.
         if (!IsThisTargetClear()) {

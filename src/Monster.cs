@@ -49,12 +49,12 @@ public class Monster : TargetBehaviour {
     void OnTouchBelly() {
 	var camTrans = Camera.main.transform;
 	var strength = 0.7f;
-	var delay = 0.2f;
+	var duration = 0.2f;
 	var vibrato = 12;
 	var randomness = 90;
 
 	// Shakes for 0.2s with strength 0.7, vibrato 12, randomness 90.
-	camTrans.DOShakePosition(delay, strength, vibrato, randomness);
+	camTrans.DOShakePosition(duration, strength, vibrato, randomness);
 	SoundPlayer.Instance.PlayOneShotEffect("monster_boom", 0);
     }
 

@@ -6,7 +6,7 @@ using Tan.Coroutine;
 public class TargetBehaviour : GameBehaviour {
     [SerializeField] Stage stageData;
     [Inject] StageController stage;
-    System.IDisposable onTargetChangedisposable;
+    System.IDisposable onTargetChangeDisposable;
 
     public TargetInfo Info {
 	get { return stageData.target; }
@@ -20,7 +20,7 @@ public class TargetBehaviour : GameBehaviour {
 	base.OnEnable();
 	// Subscribed while enabled and disposed on disable, so only active targets react to stage
 	// changes.
-	onTargetChangedisposable = stage.targetChangeAsObservable.Subscribe(OnTargetChange);
+	onTargetChangeDisposable = stage.targetChangeAsObservable.Subscribe(OnTargetChange);
 	// Enabling also registers this object as the stage's current target.
 	InjectTarget();
     }
@@ -28,8 +28,8 @@ public class TargetBehaviour : GameBehaviour {
     protected override void OnDisable() {
 	base.OnDisable();
 
-	if (onTargetChangedisposable != null) {
-	    onTargetChangedisposable.Dispose();
+	if (onTargetChangeDisposable != null) {
+	    onTargetChangeDisposable.Dispose();
 	}
     }
 

@@ -19,7 +19,7 @@ public class Toast : Tan.Pattern.Singleton<Toast>
     }
     public void Show() {
         // The pool's return flag and object are ignored. Every notice appears at showStartPos.
-        GameObject @out;
-        this.pool.TryGetNextObject(showStartPos, Quaternion.identity, out @out);
+        GameObject notice;
+        this.pool.TryGetNextObject(showStartPos, Quaternion.identity, out notice);
     }
 }
