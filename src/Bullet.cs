@@ -121,7 +121,7 @@ public class Bullet : GameBehaviour
     {
         // Short ray along +Z from the aim point; any collider on the mask counts, then the
         // target's own condition must also agree.
-        isHit = Physics2D.RaycastNonAlloc(scope.GetAim(), Vector3.forward, hits, 0.1f, hitLayerMask) > 0 ? true : false;
+        isHit = Physics2D.RaycastNonAlloc(scope.GetAim(), Vector3.forward, hits, 0.1f, hitLayerMask) > 0;
         isHit &= stage.Target.IsHitCondition();
     }
 

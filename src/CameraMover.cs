@@ -22,7 +22,7 @@ public class CameraMover : GameBehaviour
         base.Awake();
 		mainCamera = Camera.main;
 		// The camera moves 100 ms after the result UI signal fires.
-		var _ = this.uiRoot.resultUIShowAsObservable.Delay( TimeSpan.FromMilliseconds( 100 ) ).Subscribe( this.OnResultUIShow );
+		this.uiRoot.resultUIShowAsObservable.Delay( TimeSpan.FromMilliseconds( 100 ) ).Subscribe( this.OnResultUIShow );
     }
 
 

@@ -7,7 +7,7 @@ public class InGameScaler : MonoBehaviour
 
     private void Awake()
     {
-        float ratio = (float)Screen.width / (float)Screen.height;
+        float ratio = (float)Screen.width / Screen.height;
 
         // Applies when width/height is below 0.5 (for example 1125/2436 ≈ 0.46). The factor is
         // also published in the static scale.

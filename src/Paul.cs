@@ -49,8 +49,7 @@ public class Paul : TargetBehaviour {
     IEnumerator Timer() {
 	while (true) {
 	    // Shuffles every 6 seconds until a hit stops the timer.
-	    var change = Yielders.WaitForSeconds(6);
-	    yield return change;
+	    yield return Yielders.WaitForSeconds(6);
 
 	    Shuffle();
 	}

@@ -18,7 +18,7 @@ public class Tutorial : MonoBehaviour
     private void TryToShowTutorial()
     {
         // A missing key reads as 0, not done, so a first run shows the tutorial.
-        bool didTutorial = ObscuredPrefs.GetInt("didTutorial", 0) == done ? true : false;
+        bool didTutorial = ObscuredPrefs.GetInt("didTutorial", 0) == done;
         
         tutorialContentGo.SetActive(!didTutorial);
 

@@ -9,7 +9,7 @@ namespace PrivoRio.ColorPalette
 		/// </summary>
 		public static void UpdatePaletteObjectsInCurrentScene()
 		{
-			ColorPaletteObject[] cpObject = GameObject.FindObjectsOfType<ColorPaletteObject>() as ColorPaletteObject[];
+			ColorPaletteObject[] cpObject = GameObject.FindObjectsOfType<ColorPaletteObject>();
 
 			foreach(ColorPaletteObject cpO in cpObject)
 				cpO.updateColor();
