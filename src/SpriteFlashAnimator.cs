@@ -30,12 +30,10 @@ public class SpriteFlashAnimator : MonoBehaviour
 
         // The curve only applies in the looping case; a single fade uses DOTween's default ease.
         tweener = sprite.DOFade(end, duration);
+        if (isPingPong)
         {
-            if (isPingPong)
-            {
-                tweener.SetLoops(-1)
-                       .SetEase(curve);
-            }
+            tweener.SetLoops(-1)
+                   .SetEase(curve);
         }
     }
 
