@@ -14,7 +14,7 @@ public class GameIniter : MonoBehaviour
     }
 
     private void GiveDefaultRifle() {
-        ObscuredPrefs.SetInt ( "currentRifle", 1 );
+        ObscuredPrefs.SetInt ( "currentRifle", (int)RifleID.standard1 );
         ObscuredPrefs.SetBool ( "ownRifle1", true );
     }
 }
