@@ -21,12 +21,12 @@ namespace Tan.Coroutine
         {
             get
             {
-                return _fixedUpdate;
+                return fixedUpdate;
             }
         }
 
         static WaitForEndOfFrame endOfFrame = new WaitForEndOfFrame();
-        static WaitForFixedUpdate _fixedUpdate = new WaitForFixedUpdate();
+        static WaitForFixedUpdate fixedUpdate = new WaitForFixedUpdate();
         /// <summary>
         /// Keyed on the exact float value, so 0.5f and 0.50001f get separate entries. Entries are
         /// never removed.
